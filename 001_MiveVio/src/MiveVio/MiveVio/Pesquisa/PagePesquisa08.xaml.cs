@@ -1,0 +1,98 @@
+using System;
+using System.Threading.Tasks;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+using Rg.Plugins.Popup.Pages;
+
+using MiveVio.Shared.Entities;
+
+namespace MiveVio.Pesquisa
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PagePesquisa08 : PopupPage
+    {
+        private Usuario _usuario;
+        private Shared.Entities.Pesquisa _pesquisa;
+
+        public PagePesquisa08 (Usuario usuario, Shared.Entities.Pesquisa pesquisa)
+        {
+            InitializeComponent ();
+
+            _usuario = usuario;
+            _pesquisa = pesquisa;
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            ClosePopUps();
+            return base.OnBackButtonPressed();
+        }
+
+        private async void ClosePopUps()
+        {
+            await App.ClosePopupPages();
+        }
+
+        private async void swtResposta1_Toggled(object sender, ToggledEventArgs args)
+        {
+            if (args.Value)
+            {
+                await Task.Delay(500);
+
+                _pesquisa.Conforto = 1;
+
+                await App.ChangeModalPage(this, new PagePesquisa09(_usuario, _pesquisa), true);
+            }
+        }
+
+        private async void swtResposta2_Toggled(object sender, ToggledEventArgs args)
+        {
+            if (args.Value)
+            {
+                await Task.Delay(500);
+
+                _pesquisa.Conforto = 2;
+
+                await App.ChangeModalPage(this, new PagePesquisa09(_usuario, _pesquisa), true);
+            }
+        }
+
+        private async void swtResposta3_Toggled(object sender, ToggledEventArgs args)
+        {
+            if (args.Value)
+            {
+                await Task.Delay(500);
+
+                _pesquisa.Conforto = 3;
+
+                await App.ChangeModalPage(this, new PagePesquisa09(_usuario, _pesquisa), true);
+            }
+        }
+
+        private async void swtResposta4_Toggled(object sender, ToggledEventArgs args)
+        {
+            if (args.Value)
+            {
+                await Task.Delay(500);
+
+                _pesquisa.Conforto = 4;
+
+                await App.ChangeModalPage(this, new PagePesquisa09(_usuario, _pesquisa), true);
+            }
+        }
+
+        private async void swtResposta5_Toggled(object sender, ToggledEventArgs args)
+        {
+            if (args.Value)
+            {
+                await Task.Delay(500);
+
+                _pesquisa.Conforto = 5;
+
+                await App.ChangeModalPage(this, new PagePesquisa09(_usuario, _pesquisa), true);
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using MiveVio.Core.DTOs;
+using MiveVio.Views;
+using Xamarin.Forms;
+
+namespace MiveVio.Widgets
+{
+    public class CarouselTemplateSelector : DataTemplateSelector
+    {
+        public DataTemplate TemplateCores;
+        public CarouselTemplateSelector()
+        {
+            TemplateCores = new DataTemplate(typeof(ViewCarroLorneren));
+        }
+
+        protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
+        {
+            return TemplateCores;
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using Rg.Plugins.Popup.Pages;
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MiveVio.Pesquisa
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PagePesquisa11 : PopupPage
+    {
+        private Shared.Entities.Usuario _usuario;
+        private Shared.Entities.Pesquisa _pesquisa;
+
+        public PagePesquisa11(Shared.Entities.Usuario usuario, Shared.Entities.Pesquisa pesquisa)
+        {
+            InitializeComponent();
+            _usuario = usuario;
+            _pesquisa = pesquisa;
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            ClosePopUps();
+            return base.OnBackButtonPressed();
+        }
+
+        private async void ClosePopUps()
+        {
+            await App.ClosePopupPages();
+        }
+
+        private void swtSim_Toggled(object sender, ToggledEventArgs e)
+        {
+            swtNao.IsToggled = !swtSim.IsToggled;
+        }
+
+        private void swtNao_Toggled(object sender, ToggledEventArgs e)
+        {
+            swtSim.IsToggled = !swtNao.IsToggled;
+        }
+
+        private async void cmdContinuar_Clicked(object sender, EventArgs e)
+        {
+            if (!swtSim.IsToggled && !swtNao.IsToggled)
+            {
+                this.AlertOK("Nenhuma opção selecionada");
+                return;
+            }
+
+            _pesquisa.ConsideraCompraVeiculo = swtSim.IsToggled;
+
+            await App.ChangeModalPage(this, new PagePesquisa12(_usuario, _pesquisa), true);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace MiveVio.Widgets
+{
+    public class NoBorderButton : Button
+    {
+        public NoBorderButton()
+        {
+
+        }
+    }
+}

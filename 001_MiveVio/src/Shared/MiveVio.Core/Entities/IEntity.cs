@@ -1,0 +1,7 @@
+namespace MiveVio.Core.Entities
+{
+    public interface IEntity<T>
+    {
+        T Id { get; set; }
+    }
+}
