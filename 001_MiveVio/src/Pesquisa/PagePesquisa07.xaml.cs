@@ -1,5 +1,3 @@
-using MiveVio.Controller;
-using MiveVio.Controller.Exceptions;
 using MiveVio.Shared.Entities;
 using Rg.Plugins.Popup.Extensions;
 using System;

@@ -15,9 +15,9 @@ namespace MiveVio.TestDrive
     public partial class PageTestDriveStart : PopupPage
     {
         private Usuario _usuario;
-        private Pesquisa _pesquisa;
+        private Shared.Entities.Pesquisa _pesquisa;
 
-        public PageTestDriveStart(Usuario usuario, Pesquisa pesquisa)
+        public PageTestDriveStart(Usuario usuario, Shared.Entities.Pesquisa pesquisa)
         {
             InitializeComponent();
 

@@ -24,5 +24,11 @@ namespace MiveVio.Util
             get { return AppSettings.GetValueOrDefault("dataHoraUltimoLogin_key", DateTime.MinValue); }
             set { AppSettings.AddOrUpdateValue("dataHoraUltimoLogin_key", value); }
         }
+
+        public static string EnderecoApi
+        {
+            get { return AppSettings.GetValueOrDefault("enderecoApi_key", "https://testdrive-api.example/api/"); }
+            set { AppSettings.AddOrUpdateValue("enderecoApi_key", value); }
+        }
     }
 }

@@ -141,8 +141,8 @@ namespace MiveVio
             {
                 this.layoutBackground.HeightRequest = d;
             }
-                                , startingHeight: currentHeight
-                                , endingHeight: 170
+                                , start: currentHeight
+                                , end: 170
                                 , length: 250
                                 , rate: 16
                                 , easing: null

@@ -1,4 +1,5 @@
 using MiveVio.Core.DTOs;
+using MiveVio.Util;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -41,13 +42,13 @@ namespace MiveVio.Repository
 
         async Task<string> GetJsonAsync(string uri)
         {
-            var urlC = $"https://testdrive-api.example/api/{uri}";
+            var urlC = $"{Settings.EnderecoApi}{uri}";
             return await client.GetStringAsync(urlC);
         }
 
         protected async Task<MessageDTO> Post(string uri)
         {
-            var urlC = $"https://testdrive-api.example/api/{uri}";
+            var urlC = $"{Settings.EnderecoApi}{uri}";
             var response = await client.PostAsync(urlC, new StringContent(""));
             var resulString = await response.Content.ReadAsStringAsync();
             return JsonConvert.DeserializeObject<MessageDTO>(resulString);
@@ -55,7 +56,7 @@ namespace MiveVio.Repository
 
         protected async Task<MessageDTO> Post<U>(string uri)
         {
-            var urlC = $"https://testdrive-api.example/api/{uri}";
+            var urlC = $"{Settings.EnderecoApi}{uri}";
             var response = await client.PostAsync(urlC, new StringContent("", Encoding.UTF8, "application/json"));
             var resulString = await response.Content.ReadAsStringAsync();
             return JsonConvert.DeserializeObject<MessageDTO>(resulString);
@@ -63,7 +64,7 @@ namespace MiveVio.Repository
 
         protected async Task<MessageDTO> Post<U>(string uri, U entity)
         {
-            var urlC = $"https://testdrive-api.example/api/{uri}";
+            var urlC = $"{Settings.EnderecoApi}{uri}";
             var response = await client.PostAsync(urlC, new StringContent(JsonConvert.SerializeObject(entity), Encoding.UTF8, "application/json"));
             var resulString = await response.Content.ReadAsStringAsync();
             return JsonConvert.DeserializeObject<MessageDTO>(resulString);
@@ -71,7 +72,7 @@ namespace MiveVio.Repository
 
         protected async Task<MessageDTO> Post(string uri, T entity)
         {
-            var urlC = $"https://testdrive-api.example/api/{uri}";
+            var urlC = $"{Settings.EnderecoApi}{uri}";
             var response = await client.PostAsync(urlC, new StringContent(JsonConvert.SerializeObject(entity), Encoding.UTF8, "application/json"));
             var resulString = await response.Content.ReadAsStringAsync();
             return JsonConvert.DeserializeObject<MessageDTO>(resulString);
@@ -80,7 +81,7 @@ namespace MiveVio.Repository
 
         protected async Task<MessageDTO> PostFile(string uri, MultipartFormDataContent content)
         {
-            var urlC = $"https://testdrive-api.example/api/{uri}";
+            var urlC = $"{Settings.EnderecoApi}{uri}";
             var response = await client.PostAsync(urlC, content);
             var resulString = await response.Content.ReadAsStringAsync();
             return JsonConvert.DeserializeObject<MessageDTO>(resulString);

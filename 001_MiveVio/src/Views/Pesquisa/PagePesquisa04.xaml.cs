@@ -11,7 +11,6 @@ using CarouselView.FormsPlugin.Abstractions;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Services;
 
-using MiveVio.Data.Repository;
 using MiveVio.Shared.Entities;
 
 namespace MiveVio.Pesquisa

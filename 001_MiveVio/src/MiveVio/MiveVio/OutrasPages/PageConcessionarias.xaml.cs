@@ -1,5 +1,4 @@
 using MiveVio.Core.DTOs;
-using MiveVio.Core.Entidades;
 using MiveVio.SharedPages;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using MiveVio.Shared.Entities;
-using MiveVio.Utils;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,6 +1,7 @@
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using System;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -9,6 +10,10 @@ namespace MiveVio.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PoliticaPrivacidade : PopupPage
     {
+        private readonly TaskCompletionSource<bool> pageClosed = new TaskCompletionSource<bool>();
+
+        public Task PageClosedTask => pageClosed.Task;
+
         public PoliticaPrivacidade()
         {
             InitializeComponent();
@@ -17,6 +22,12 @@ namespace MiveVio.Views
         private void fecharPolitica_Clicked(object sender, EventArgs e)
         {
             PopupNavigation.Instance.PopAsync();
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            pageClosed.TrySetResult(true);
         }
     }
 }
