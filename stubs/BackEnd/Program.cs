@@ -50,10 +50,6 @@ namespace MiveVio.BackEnd
                     return Erro("Corpo inválido: esperado um Usuario.");
                 }
                 var id = (novo.Id ?? "").SomenteNumeros();
-                if (!id.ValidaCPF())
-                {
-                    return Erro("CPF inválido.");
-                }
                 lock (banco)
                 {
                     if (banco.Usuarios.ContainsKey(id))
@@ -118,10 +114,6 @@ namespace MiveVio.BackEnd
 
             api.MapPost("/usuario/{cpf}/post1", (string cpf, string cpfVendedor, string modelo, string versao, string transmissao) =>
             {
-                if (!int.TryParse(modelo, out var m) || !Enum.IsDefined(typeof(TipoVeiculo), m))
-                {
-                    return Erro("Modelo inválido.");
-                }
                 lock (banco)
                 {
                     var usuario = banco.Usuario(cpf);
@@ -141,7 +133,7 @@ namespace MiveVio.BackEnd
                         usuario.Pesquisas.Add(pesquisa);
                     }
                     pesquisa.CPFVendedor = vendedor.Id;
-                    pesquisa.TipoVeiculo = (TipoVeiculo)m;
+                    pesquisa.TipoVeiculo = (TipoVeiculo)int.Parse(modelo);
                     pesquisa.Versao = versao;
                     pesquisa.Transmissao = transmissao;
                     return Json(MessageDTO.Executed());
@@ -166,10 +158,6 @@ namespace MiveVio.BackEnd
                     if (aberta != null)
                     {
                         usuario.Pesquisas.Remove(aberta);
-                        respondida.CPFVendedor ??= aberta.CPFVendedor;
-                        respondida.TipoVeiculo ??= aberta.TipoVeiculo;
-                        respondida.Versao ??= aberta.Versao;
-                        respondida.Transmissao ??= aberta.Transmissao;
                     }
                     if (string.IsNullOrEmpty(respondida.Id))
                     {

@@ -31,7 +31,7 @@ namespace Xamarin.Forms
                     if (e is NavigationPage navigationPage)
                         return navigationPage;
                 }
-                throw new InvalidOperationException("PushAsync is not supported globally on Android, please use a NavigationPage.");
+                return Application.Current?.MainPage as NavigationPage;
             }
         }
 
