@@ -23,19 +23,14 @@ namespace Xamarin.Forms
 
     public class Binding
     {
-        public Binding(string path = ".")
+        public Binding(string path)
         {
             Path = path;
         }
 
         public string Path { get; set; }
 
-        internal object Read(object source)
-        {
-            if (source == null || Path == ".")
-                return source;
-            return source.GetType().GetProperty(Path)?.GetValue(source);
-        }
+        internal object Read(object source) => source?.GetType().GetProperty(Path)?.GetValue(source);
     }
 
     public class BindableObject : INotifyPropertyChanged
@@ -135,6 +130,13 @@ namespace Xamarin.Forms
         {
         }
 
+        internal T Adopt<T>(T child) where T : Element
+        {
+            if (child != null)
+                child.Parent = this;
+            return child;
+        }
+
         internal void RegisterName(string name, object scopedElement)
         {
             if (NameScope == null)
@@ -167,8 +169,7 @@ namespace Xamarin.Forms
 
         protected override void InsertItem(int index, T item)
         {
-            base.InsertItem(index, item);
-            item.Parent = owner;
+            base.InsertItem(index, owner.Adopt(item));
         }
 
         protected override void RemoveItem(int index)

@@ -32,12 +32,7 @@ namespace Xamarin.Forms
         public View Content
         {
             get { return content; }
-            set
-            {
-                content = value;
-                if (value != null)
-                    value.Parent = this;
-            }
+            set { content = Adopt(value); }
         }
 
         public override IEnumerable<Element> LogicalChildren => new Element[] { content };
@@ -53,7 +48,6 @@ namespace Xamarin.Forms
     {
         public Color BorderColor { get; set; } = Color.Default;
         public bool HasShadow { get; set; } = true;
-        public float CornerRadius { get; set; } = -1;
     }
 
     public class StackLayout : Layout<View>
@@ -77,7 +71,6 @@ namespace Xamarin.Forms
         public IList<RowDefinition> RowDefinitions { get; } = new List<RowDefinition>();
         public IList<ColumnDefinition> ColumnDefinitions { get; } = new List<ColumnDefinition>();
         public double RowSpacing { get; set; } = 6;
-        public double ColumnSpacing { get; set; } = 6;
 
         public new GridChildren Children => (GridChildren)base.Children;
 
@@ -85,7 +78,6 @@ namespace Xamarin.Forms
 
         public static void SetRow(BindableObject view, int value) => view.SetAttached("Grid.Row", value);
         public static void SetColumn(BindableObject view, int value) => view.SetAttached("Grid.Column", value);
-        public static void SetRowSpan(BindableObject view, int value) => view.SetAttached("Grid.RowSpan", value);
         public static void SetColumnSpan(BindableObject view, int value) => view.SetAttached("Grid.ColumnSpan", value);
 
         public class GridChildren : ElementCollection<View>

@@ -10,9 +10,7 @@ namespace Xamarin.Forms
 {
     public interface INavigation
     {
-        IReadOnlyList<Page> NavigationStack { get; }
         Task PushAsync(Page page);
-        Task PushAsync(Page page, bool animated);
         Task<Page> PopAsync();
         Task PopToRootAsync();
     }
@@ -20,7 +18,6 @@ namespace Xamarin.Forms
     public class Page : VisualElement
     {
         public string Title { get; set; }
-        public Thickness Padding { get; set; }
 
         public INavigation Navigation
         {
@@ -70,11 +67,6 @@ namespace Xamarin.Forms
             return Task.CompletedTask;
         }
 
-        public Task<bool> DisplayAlert(string title, string message, string accept, string cancel)
-        {
-            Ui.Alert(title, message);
-            return Task.FromResult(true);
-        }
     }
 
     [ContentProperty("Content")]
@@ -85,12 +77,7 @@ namespace Xamarin.Forms
         public View Content
         {
             get { return content; }
-            set
-            {
-                content = value;
-                if (value != null)
-                    value.Parent = this;
-            }
+            set { content = Adopt(value); }
         }
 
         public override IEnumerable<Element> LogicalChildren => new Element[] { content };
@@ -102,25 +89,19 @@ namespace Xamarin.Forms
 
         public NavigationPage(Page root)
         {
-            root.Parent = this;
-            stack.Add(root);
+            stack.Add(Adopt(root));
         }
 
         public Page CurrentPage => stack.Last();
-        public Page RootPage => stack[0];
-        public IReadOnlyList<Page> NavigationStack => stack;
 
         public override IEnumerable<Element> LogicalChildren => stack;
 
         public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetAttached("NavigationPage.HasNavigationBar", value);
 
-        public Task PushAsync(Page page) => PushAsync(page, true);
-
-        public Task PushAsync(Page page, bool animated)
+        public Task PushAsync(Page page)
         {
             CurrentPage.SendDisappearing();
-            page.Parent = this;
-            stack.Add(page);
+            stack.Add(Adopt(page));
             page.SendAppearing();
             return Task.CompletedTask;
         }
@@ -182,20 +163,11 @@ namespace Xamarin.Forms
             get { return mainPage; }
             set
             {
-                mainPage = value;
-                value.Parent = this;
+                mainPage = Adopt(value);
             }
         }
 
         protected virtual void OnStart()
-        {
-        }
-
-        protected virtual void OnSleep()
-        {
-        }
-
-        protected virtual void OnResume()
         {
         }
 
@@ -209,7 +181,6 @@ namespace Xamarin.Forms
     public static class Device
     {
         public const string Android = "Android";
-        public const string iOS = "iOS";
 
         public static string RuntimePlatform => Android;
         public static TargetIdiom Idiom => TargetIdiom.Phone;

@@ -32,7 +32,6 @@ namespace Xamarin.Forms
         public static readonly Color Transparent = new Color(1, 1, 1, 0);
         public static readonly Color White = new Color(1, 1, 1);
         public static readonly Color Black = new Color(0, 0, 0);
-        public static readonly Color Gray = FromHex("#808080");
         public static readonly Color Gainsboro = FromHex("#DCDCDC");
         public static readonly Color Maroon = FromHex("#800000");
         public static readonly Color Red = FromHex("#FF0000");
@@ -98,7 +97,6 @@ namespace Xamarin.Forms
         public static readonly LayoutOptions Fill = new LayoutOptions(LayoutAlignment.Fill, false);
         public static readonly LayoutOptions StartAndExpand = new LayoutOptions(LayoutAlignment.Start, true);
         public static readonly LayoutOptions CenterAndExpand = new LayoutOptions(LayoutAlignment.Center, true);
-        public static readonly LayoutOptions EndAndExpand = new LayoutOptions(LayoutAlignment.End, true);
         public static readonly LayoutOptions FillAndExpand = new LayoutOptions(LayoutAlignment.Fill, true);
     }
 
@@ -128,22 +126,14 @@ namespace Xamarin.Forms
         public static readonly Keyboard Telephone = new Keyboard();
     }
 
+    /// <summary>The named easings; animations reach their end at once here, so none is computed.</summary>
     public class Easing
     {
-        readonly Func<double, double> ease;
-
-        public Easing(Func<double, double> ease)
-        {
-            this.ease = ease;
-        }
-
-        public double Ease(double v) => ease(v);
-
-        public static readonly Easing Linear = new Easing(x => x);
-        public static readonly Easing SinIn = new Easing(x => 1 - Math.Cos(x * Math.PI / 2));
-        public static readonly Easing SinOut = new Easing(x => Math.Sin(x * Math.PI / 2));
-        public static readonly Easing SpringOut = new Easing(x => (x - 1) * (x - 1) * ((1.7 + 1) * (x - 1) + 1.7) + 1);
-        public static readonly Easing BounceOut = new Easing(x => 1 - Math.Abs(Math.Cos(x * Math.PI * 2)) * (1 - x));
+        public static readonly Easing Linear = new Easing();
+        public static readonly Easing SinIn = new Easing();
+        public static readonly Easing SinOut = new Easing();
+        public static readonly Easing SpringOut = new Easing();
+        public static readonly Easing BounceOut = new Easing();
     }
 
     [Flags]
@@ -215,15 +205,11 @@ namespace Xamarin.Forms
     public abstract class ImageSource
     {
         public static ImageSource FromFile(string file) => new FileImageSource { File = file };
-
-        public static implicit operator ImageSource(string source) => FromFile(source);
     }
 
     public class FileImageSource : ImageSource
     {
         public string File { get; set; }
-
-        public override string ToString() => File;
     }
 
     public class Effect

@@ -20,8 +20,6 @@ namespace Xamarin.Forms
     {
         public event EventHandler Tapped;
 
-        public int NumberOfTapsRequired { get; set; } = 1;
-
         public void SendTapped(object sender)
         {
             Tapped?.Invoke(sender, EventArgs.Empty);
@@ -137,11 +135,6 @@ namespace Xamarin.Forms
     {
         public string Text { get; set; }
         public Color TextColor { get; set; } = Color.Default;
-        public double FontSize { get; set; }
-        public FontAttributes FontAttributes { get; set; }
-        public Color BorderColor { get; set; } = Color.Default;
-        public double BorderWidth { get; set; }
-        public int CornerRadius { get; set; }
 
         public event EventHandler Clicked;
 
@@ -172,7 +165,6 @@ namespace Xamarin.Forms
         public Keyboard Keyboard { get; set; } = Keyboard.Default;
         public string Placeholder { get; set; }
         public Color TextColor { get; set; } = Color.Default;
-        public Color PlaceholderColor { get; set; } = Color.Default;
         public double FontSize { get; set; }
 
         public event EventHandler<TextChangedEventArgs> TextChanged;
@@ -181,7 +173,6 @@ namespace Xamarin.Forms
     public class Entry : InputView
     {
         public TextAlignment HorizontalTextAlignment { get; set; }
-        public bool IsPassword { get; set; }
     }
 
     public class Editor : InputView
@@ -195,8 +186,6 @@ namespace Xamarin.Forms
 
         public string Title { get; set; }
         public Color TextColor { get; set; } = Color.Default;
-        public Color TitleColor { get; set; } = Color.Default;
-        public double FontSize { get; set; }
         public IList<string> Items { get; } = new List<string>();
 
         public IList ItemsSource
@@ -242,8 +231,6 @@ namespace Xamarin.Forms
     public class Switch : View
     {
         bool isToggled;
-
-        public Color OnColor { get; set; } = Color.Default;
 
         public bool IsToggled
         {

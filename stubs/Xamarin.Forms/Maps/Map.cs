@@ -64,10 +64,6 @@ namespace Xamarin.Forms.Maps
 
     public class Map : View
     {
-        public Map()
-        {
-        }
-
         public Map(MapSpan region)
         {
             VisibleRegion = region;

@@ -57,8 +57,7 @@ namespace CarouselView.FormsPlugin.Abstractions
             var template = ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, this) : ItemTemplate;
             var view = (View)template.CreateContent();
             view.BindingContext = item;
-            view.Parent = this;
-            CurrentView = view;
+            CurrentView = Adopt(view);
             PositionSelected?.Invoke(this, new PositionSelectedEventArgs { NewValue = position });
         }
     }
