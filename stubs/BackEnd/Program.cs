@@ -11,6 +11,8 @@ Servidor.Criar(args).Run();
 
 namespace MiveVio.BackEnd
 {
+    using Pesquisa = Shared.Entities.Pesquisa;
+
     public static class Servidor
     {
         public static WebApplication Criar(string[] args)

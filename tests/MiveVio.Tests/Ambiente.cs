@@ -1,5 +1,3 @@
-extern alias BackEnd;
-
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,17 +11,17 @@ using Phone;
 using Xamarin.Forms;
 using Xamarin.Forms.StandIn;
 using Xunit;
-using Banco = BackEnd::MiveVio.BackEnd.Banco;
-using Servidor = BackEnd::MiveVio.BackEnd.Servidor;
-using UsuarioNoBanco = BackEnd::MiveVio.Shared.Entities.Usuario;
-using PesquisaNoBanco = BackEnd::MiveVio.Shared.Entities.Pesquisa;
-using VeiculoNoBanco = BackEnd::MiveVio.Entities.TipoVeiculo;
+using MiveVio.BackEnd;
+using MiveVio.Entities;
+using MiveVio.Shared.Entities;
 
 // The app's state is static (one App, one UI thread, App.Usuario, Settings): one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace MiveVio.Tests
 {
+    using Pesquisa = Shared.Entities.Pesquisa;
+
     /// <summary>The back end stand-in, started once in-process on a free port.</summary>
     public class Ambiente : IAsyncLifetime
     {
@@ -105,7 +103,7 @@ namespace MiveVio.Tests
 
         protected static Type[] Popups => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Select(p => p.GetType()).ToArray();
 
-        protected UsuarioNoBanco NoBanco()
+        protected Usuario NoBanco()
         {
             lock (Ambiente.Banco)
             {
@@ -124,13 +122,13 @@ namespace MiveVio.Tests
         /// <summary>A user put straight into the back end and signed in now.</summary>
         protected void CadastrarNoBanco(bool pesquisaPendente = false)
         {
-            var usuario = new UsuarioNoBanco { Id = Cpf, Nome = "Ana Souza", Email = "ana@example.com", DDD = "11", Telefone = "987654321", DataNascimento = new DateTime(1990, 3, 15), AceitaContatoEmail = true };
+            var usuario = new Usuario { Id = Cpf, Nome = "Ana Souza", Email = "ana@example.com", DDD = "11", Telefone = "987654321", DataNascimento = new DateTime(1990, 3, 15), AceitaContatoEmail = true };
             if (pesquisaPendente)
             {
-                usuario.Pesquisas.Add(new PesquisaNoBanco { Id = "p" + Cpf, UsuarioId = Cpf, CPFVendedor = Vendedor, TipoVeiculo = VeiculoNoBanco.Civic, Versao = "Sport", Transmissao = "Manual" });
+                usuario.Pesquisas.Add(new Pesquisa { Id = "p" + Cpf, UsuarioId = Cpf, CPFVendedor = Vendedor, TipoVeiculo = TipoVeiculo.Civic, Versao = "Sport", Transmissao = "Manual" });
             }
             MudarBanco(b => b.Usuarios[Cpf] = usuario);
-            App.Usuario = new MiveVio.Shared.Entities.Usuario { Id = Cpf, Nome = usuario.Nome };
+            App.Usuario = new Usuario { Id = Cpf, Nome = usuario.Nome };
             Settings.DataHoraUltimoLogin = DateTime.UtcNow;
         }
 
@@ -179,6 +177,6 @@ namespace MiveVio.Tests
             Assert.IsType<MiveVio.Pesquisa.PagePesquisa12>(Ui.Top);
         }
 
-        protected PesquisaNoBanco PesquisaFeita() => NoBanco().Pesquisas.Single(p => p.DataHoraPesquisa.HasValue);
+        protected Pesquisa PesquisaFeita() => NoBanco().Pesquisas.Single(p => p.DataHoraPesquisa.HasValue);
     }
 }
