@@ -90,6 +90,10 @@ namespace MiveVio.Tests
         public void J05_Cadastro_GravaONovoUsuarioNoBackEnd()
         {
             AbrirFormularioDeCadastro();
+            Toque("type txtNome Maria", "type txtDDD 1");
+            Ui.Run(() => Vista<Entry>("txtNome").Text = null);
+            Ui.Run(() => Vista<Entry>("txtDDD").Text = null);
+            Assert.Empty(Ui.Errors);
             Preencher("txtEmail", "Maria@Example.com");
             Assert.Equal("15/03/1990", Vista<Entry>("txtDataNascimento").Text);
             Toque("tap cmdEnviar");
@@ -157,6 +161,12 @@ namespace MiveVio.Tests
         {
             AbrirPesquisa();
             ResponderPesquisa("Fiat", "Argo", "8");
+            var usuario = NoBanco();
+            MudarBanco(b => b.Usuarios.Remove(Cpf));
+            Toque("tap cmdContinuar");
+            Assert.Equal("Atenção: Erro ao enviar pesquisa. Tente novamente", UltimoAlerta);
+            Assert.IsType<PagePesquisa12>(Ui.Top);
+            MudarBanco(b => b.Usuarios[Cpf] = usuario);
             Toque("tap cmdContinuar");
             Assert.IsType<PagePesquisaRealizada>(Ui.Top);
             var p = PesquisaFeita();

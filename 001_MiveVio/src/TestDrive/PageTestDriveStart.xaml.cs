@@ -39,6 +39,7 @@ namespace MiveVio.TestDrive
 
             try
             {
+                await App.NavigateModal(loadingPage, true);
                 var ur = new UsuarioRepository();
                 var resposta = await ur.SendPostIAsync(_usuario, _pesquisa);
 

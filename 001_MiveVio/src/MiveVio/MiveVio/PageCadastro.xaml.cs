@@ -56,7 +56,7 @@ namespace MiveVio
             txtTelefone.Focused += (sender, e) => txtTelefone.Text = txtTelefone.Valor().SomenteNumeros();
             txtDDD.TextChanged += (sender, e) =>
             {
-                if (txtDDD.Text.Length == 2)
+                if (txtDDD.Text?.Length == 2)
                 {
                     txtTelefone.Focus();
                 }
@@ -86,7 +86,7 @@ namespace MiveVio
             cmdCancelar.Scale = 0.3;
             cmdCancelar.Opacity = 0;
             txtNome.TranslationX = txtCPF.TranslationX = txtEmail.TranslationX = switchContato.TranslationX = txtDDD.TranslationX = txtTelefone.TranslationX = -10;
-            txtNome.Opacity = txtCPF.TranslationX = txtEmail.TranslationX = switchContato.TranslationX = txtDDD.Opacity = txtTelefone.Opacity = 0;
+            txtNome.Opacity = txtCPF.Opacity = txtEmail.Opacity = switchContato.Opacity = txtDDD.Opacity = txtTelefone.Opacity = 0;
         }
 
         protected override async void OnAppearingAnimationEnd()

@@ -31,8 +31,8 @@ namespace MiveVio.Repository
         {
             var cpfV = p.CPFVendedor;
             var modelo = (int)p.TipoVeiculo.Value;
-            var versao = p.Versao;
-            var transmissao = p.Transmissao;
+            var versao = Uri.EscapeDataString(p.Versao);
+            var transmissao = Uri.EscapeDataString(p.Transmissao);
 
             var qs = $"cpfVendedor={cpfV}&modelo={modelo}&versao={versao}&transmissao={transmissao}";
 

@@ -86,7 +86,7 @@ namespace MiveVio.Util
 
         public static bool ValidaEmail(this string email)
         {
-            var r = new Regex(@"\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*");
+            var r = new Regex(@"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$");
 
             if (string.IsNullOrEmpty(email))
             {

@@ -40,6 +40,12 @@ namespace MiveVio
         }
         protected override async void OnAppearing()
         {
+            if (mapC != null)
+            {
+                base.OnAppearing();
+                return;
+            }
+
             try
             {
                 if (lstLocais != null)

@@ -45,7 +45,12 @@ namespace MiveVio.Pesquisa
             _pesquisa.CriticaSugestao = txtSugestao.Text;
             _pesquisa.DataHoraPesquisa = DateTime.Now;
 
-            await EnviarPesquisa();
+            var resposta = await EnviarPesquisa();
+            if (resposta?.Success() != true)
+            {
+                await this.AlertOKAsync("Erro ao enviar pesquisa. Tente novamente");
+                return;
+            }
 
             await App.ChangeModalPage(this, new PagePesquisaRealizada(), true);
         }

@@ -11,7 +11,7 @@ namespace MiveVio
             txt.TextChanged += (sender, e) =>
             {
                 var entry = sender as Entry;
-                var val = entry.Text;
+                var val = entry.Text ?? "";
                 if (val.Length > maxlength)
                 {
                     val = val.Remove(val.Length - 1);
