@@ -119,6 +119,17 @@ namespace MiveVio.Tests
             }
         }
 
+        /// <summary>The back end refuses the touch (the user is gone from it): the alert is told and the screen stays; then the user is back.</summary>
+        protected void RecusadoPeloBackEnd(string linha, Type tela)
+        {
+            var usuario = NoBanco();
+            MudarBanco(b => b.Usuarios.Remove(Cpf));
+            Toque(linha);
+            Assert.Equal("Atenção: Erro ao enviar pesquisa. Tente novamente", UltimoAlerta);
+            Assert.IsType(tela, Ui.Top);
+            MudarBanco(b => b.Usuarios[Cpf] = usuario);
+        }
+
         /// <summary>A user put straight into the back end and signed in now.</summary>
         protected void CadastrarNoBanco(bool pesquisaPendente = false)
         {

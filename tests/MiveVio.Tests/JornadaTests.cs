@@ -134,12 +134,7 @@ namespace MiveVio.Tests
         public void J09_InicioDoTestDrive_EnviaPost1_RecusaEAvisada()
         {
             ChegarAoInicioDoTestDrive();
-            var usuario = NoBanco();
-            MudarBanco(b => b.Usuarios.Remove(Cpf));
-            Toque("tap imgIniciarTestDrive");
-            Assert.Equal("Atenção: Erro ao enviar pesquisa. Tente novamente", UltimoAlerta);
-            Assert.IsType<PageTestDriveStart>(Ui.Top);
-            MudarBanco(b => b.Usuarios[Cpf] = usuario);
+            RecusadoPeloBackEnd("tap imgIniciarTestDrive", typeof(PageTestDriveStart));
             Toque("tap imgIniciarTestDrive");
             Assert.IsType<PageIniciaPesquisa>(Ui.Top);
             var pesquisa = NoBanco().Pesquisas.Single();
@@ -161,12 +156,7 @@ namespace MiveVio.Tests
         {
             AbrirPesquisa();
             ResponderPesquisa("Fiat", "Argo", "8");
-            var usuario = NoBanco();
-            MudarBanco(b => b.Usuarios.Remove(Cpf));
-            Toque("tap cmdContinuar");
-            Assert.Equal("Atenção: Erro ao enviar pesquisa. Tente novamente", UltimoAlerta);
-            Assert.IsType<PagePesquisa12>(Ui.Top);
-            MudarBanco(b => b.Usuarios[Cpf] = usuario);
+            RecusadoPeloBackEnd("tap cmdContinuar", typeof(PagePesquisa12));
             Toque("tap cmdContinuar");
             Assert.IsType<PagePesquisaRealizada>(Ui.Top);
             var p = PesquisaFeita();
