@@ -353,8 +353,7 @@ namespace MiveVio
         public async void exibirPoliticaPrivacidade_Tapped(object sender, EventArgs e)
         {
             var popup = new PoliticaPrivacidade();
-            var push = Navigation.PushPopupAsync(popup);
-            await Task.WhenAll(push);
+            await Navigation.PushPopupAsync(popup);
             await popup.PageClosedTask;
         }
 

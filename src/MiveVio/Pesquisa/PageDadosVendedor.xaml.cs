@@ -25,7 +25,7 @@ namespace MiveVio.Pesquisa
 		{
 			InitializeComponent();
 
-			if (Device.RuntimePlatform == "Android")
+			if (Device.RuntimePlatform == Device.Android)
 			{
 				txtCPF.HeightRequest = txtCPF.HeightRequest + 10;
 			}
@@ -164,8 +164,7 @@ namespace MiveVio.Pesquisa
 				_pesquisa.Transmissao = pickerTransmissao.Items[pickerTransmissao.SelectedIndex];
 				_pesquisa.Versao = pickerVersao.Items[pickerVersao.SelectedIndex];
 
-				UsuarioRepository userRepository = new UsuarioRepository();
-				var response = await userRepository.PostDataVendedor(_usuario, _pesquisa.CPFVendedor);
+				var response = await new UsuarioRepository().PostDataVendedor(_usuario, _pesquisa.CPFVendedor);
 
 				if (response.Success())
 				{

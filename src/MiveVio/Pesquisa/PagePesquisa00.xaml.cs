@@ -26,9 +26,9 @@ namespace MiveVio.Pesquisa
 
             _listaMarcas = Constants.ListaMarcas.ToList();
 
-            EntryExtension.MaxLength(txtAno, 4);
+            txtAno.MaxLength(4);
 
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 txtAno.HeightRequest += 10;
             }

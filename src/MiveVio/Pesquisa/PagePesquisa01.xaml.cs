@@ -43,7 +43,7 @@ namespace MiveVio.Pesquisa
 
             if (!swtSim.IsToggled && !swtNao.IsToggled)
             {
-                PageExtension.AlertOK(this, "Nenhuma opção selecionada");
+                this.AlertOK("Nenhuma opção selecionada");
 
             }
             else

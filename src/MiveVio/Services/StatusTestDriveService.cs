@@ -26,18 +26,15 @@ namespace MiveVio.Services
                 await page.AlertOKAsync("Erro inesperado:  \n\n\n\n" + msg);
             else if(status == StatusTestDriveService.Status.TestDriveRealizadoSemPesquisa)
             {
-                var testDiveInitPage = new TestDrive.PageIniciaPesquisa(usuario, usuario.LerPesquisaAtual());
-                await ((App)App.Current).NavigateToMainPageAndShowModal(testDiveInitPage);
+                await ((App)App.Current).NavigateToMainPageAndShowModal(new TestDrive.PageIniciaPesquisa(usuario, usuario.LerPesquisaAtual()));
             }
             else if (status == StatusTestDriveService.Status.TestDriveRealizado)
             {
-                var p = new Pesquisa.PagePesquisaRealizada();
-                await ((App)App.Current).NavigateToMainPageAndShowModal(p);
+                await ((App)App.Current).NavigateToMainPageAndShowModal(new Pesquisa.PagePesquisaRealizada());
             }
             else
             {
-                var p1 = new Pesquisa.PageBackground(usuario);
-                await ((App)App.Current).NavigateToMainPageAndShowModal(p1);
+                await ((App)App.Current).NavigateToMainPageAndShowModal(new Pesquisa.PageBackground(usuario));
             }
         }
     }

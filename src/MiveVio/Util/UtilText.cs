@@ -29,30 +29,22 @@ namespace MiveVio.Util
 
         public static int ToInt(this string valor)
         {
-            int num;
-            num = int.Parse(valor);
-            return num;
+            return int.Parse(valor);
         }
 
         public static long ToLong(this string valor)
         {
-            long num;
-            num = long.Parse(valor);
-            return num;
+            return long.Parse(valor);
         }
 
         public static double ToDouble(this string valor)
         {
-            double num;
-            num = double.Parse(valor);
-            return num;
+            return double.Parse(valor);
         }
 
         public static DateTime ToDateTime(this string valor)
         {
-            var cultureInfo = new CultureInfo("pt-BR");
-            DateTime data = DateTime.Parse(valor, cultureInfo);
-            return data;
+            return DateTime.Parse(valor, new CultureInfo("pt-BR"));
         }
 
         public static bool IsDate(this string valor)

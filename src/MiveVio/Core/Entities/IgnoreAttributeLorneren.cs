@@ -2,7 +2,7 @@ using System;
 
 namespace MiveVio.Core.Entities
 {
-    [AttributeUsageAttribute(AttributeTargets.Property)]
+    [AttributeUsage(AttributeTargets.Property)]
     public class IgnoreAttributeLorneren : Attribute
     {
         public IgnoreAttributeLorneren()
