@@ -18,7 +18,7 @@ namespace MiveVio
     {
         PageLoading pageLoading;
         bool _gpsLiberado;
-        Map mapC;
+        Map mapa;
         protected List<ConcessionariaDTO> lstLocais;
 
         public PageConcessionarias(List<ConcessionariaDTO> lst, bool gpsLiberado)
@@ -40,7 +40,7 @@ namespace MiveVio
         }
         protected override async void OnAppearing()
         {
-            if (mapC != null)
+            if (mapa != null)
             {
                 base.OnAppearing();
                 return;
@@ -72,7 +72,7 @@ namespace MiveVio
         void AdicionarMapa()
         {
             var center = new Position(-12.192314, -53.841813);
-            mapC = new Map(
+            mapa = new Map(
                 MapSpan.FromCenterAndRadius(center, Distance.FromMiles(1600))) { IsShowingUser = _gpsLiberado };
 
 
@@ -85,7 +85,7 @@ namespace MiveVio
 
             Device.BeginInvokeOnMainThread(() =>
             {
-                grdMap.Children.Add(mapC, 0, 0);
+                grdMap.Children.Add(mapa, 0, 0);
                 grdMap.Children.Add(img, 0, 0);
             });
         }
@@ -120,7 +120,7 @@ namespace MiveVio
 
             await Task.Run(() =>
             {
-                mapC.BatchBegin();
+                mapa.BatchBegin();
                 foreach (var loc in lstLocais)
                 {
                     if (posicaoAtual != null)
@@ -133,9 +133,9 @@ namespace MiveVio
                         Position = new Position(loc.Lat, loc.Lng),
                     };
 
-                    Device.BeginInvokeOnMainThread(() => { mapC.Pins.Add(local); });
+                    Device.BeginInvokeOnMainThread(() => { mapa.Pins.Add(local); });
                 }
-                mapC.BatchCommit();
+                mapa.BatchCommit();
             });
         }
         string ToTitleCase(string s)
@@ -166,7 +166,7 @@ namespace MiveVio
 
             await Task.Run(() =>
             {
-                Device.BeginInvokeOnMainThread(() => { mapC.MoveToRegion(new MapSpan(myPosition, 0.02, 0.02)); });
+                Device.BeginInvokeOnMainThread(() => { mapa.MoveToRegion(new MapSpan(myPosition, 0.02, 0.02)); });
 
                 //Move o mapa para o mais próximo
                 if (localMaisProximo != null)
@@ -174,7 +174,7 @@ namespace MiveVio
 
                     var pontoConcessionaria = new Position(localMaisProximo.Lat, localMaisProximo.Lng);
 
-                    Device.BeginInvokeOnMainThread(() => { mapC.MoveToRegion(MapSpan.FromCenterAndRadius(pontoConcessionaria, Distance.FromKilometers(localMaisProximo.KmFromPosition + .5))); });
+                    Device.BeginInvokeOnMainThread(() => { mapa.MoveToRegion(MapSpan.FromCenterAndRadius(pontoConcessionaria, Distance.FromKilometers(localMaisProximo.KmFromPosition + .5))); });
                 }
             });
         }

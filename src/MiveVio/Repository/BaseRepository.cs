@@ -42,49 +42,49 @@ namespace MiveVio.Repository
 
         async Task<string> GetJsonAsync(string uri)
         {
-            var urlC = $"{Settings.EnderecoApi}{uri}";
-            return await client.GetStringAsync(urlC);
+            var url = $"{Settings.EnderecoApi}{uri}";
+            return await client.GetStringAsync(url);
         }
 
         protected async Task<MessageDTO> Post(string uri)
         {
-            var urlC = $"{Settings.EnderecoApi}{uri}";
-            var response = await client.PostAsync(urlC, new StringContent(""));
-            var resulString = await response.Content.ReadAsStringAsync();
-            return JsonConvert.DeserializeObject<MessageDTO>(resulString);
+            var url = $"{Settings.EnderecoApi}{uri}";
+            var response = await client.PostAsync(url, new StringContent(""));
+            var resultString = await response.Content.ReadAsStringAsync();
+            return JsonConvert.DeserializeObject<MessageDTO>(resultString);
         }
 
         protected async Task<MessageDTO> Post<U>(string uri)
         {
-            var urlC = $"{Settings.EnderecoApi}{uri}";
-            var response = await client.PostAsync(urlC, new StringContent("", Encoding.UTF8, "application/json"));
-            var resulString = await response.Content.ReadAsStringAsync();
-            return JsonConvert.DeserializeObject<MessageDTO>(resulString);
+            var url = $"{Settings.EnderecoApi}{uri}";
+            var response = await client.PostAsync(url, new StringContent("", Encoding.UTF8, "application/json"));
+            var resultString = await response.Content.ReadAsStringAsync();
+            return JsonConvert.DeserializeObject<MessageDTO>(resultString);
         }
 
         protected async Task<MessageDTO> Post<U>(string uri, U entity)
         {
-            var urlC = $"{Settings.EnderecoApi}{uri}";
-            var response = await client.PostAsync(urlC, new StringContent(JsonConvert.SerializeObject(entity), Encoding.UTF8, "application/json"));
-            var resulString = await response.Content.ReadAsStringAsync();
-            return JsonConvert.DeserializeObject<MessageDTO>(resulString);
+            var url = $"{Settings.EnderecoApi}{uri}";
+            var response = await client.PostAsync(url, new StringContent(JsonConvert.SerializeObject(entity), Encoding.UTF8, "application/json"));
+            var resultString = await response.Content.ReadAsStringAsync();
+            return JsonConvert.DeserializeObject<MessageDTO>(resultString);
         }
 
         protected async Task<MessageDTO> Post(string uri, T entity)
         {
-            var urlC = $"{Settings.EnderecoApi}{uri}";
-            var response = await client.PostAsync(urlC, new StringContent(JsonConvert.SerializeObject(entity), Encoding.UTF8, "application/json"));
-            var resulString = await response.Content.ReadAsStringAsync();
-            return JsonConvert.DeserializeObject<MessageDTO>(resulString);
+            var url = $"{Settings.EnderecoApi}{uri}";
+            var response = await client.PostAsync(url, new StringContent(JsonConvert.SerializeObject(entity), Encoding.UTF8, "application/json"));
+            var resultString = await response.Content.ReadAsStringAsync();
+            return JsonConvert.DeserializeObject<MessageDTO>(resultString);
         }
 
 
         protected async Task<MessageDTO> PostFile(string uri, MultipartFormDataContent content)
         {
-            var urlC = $"{Settings.EnderecoApi}{uri}";
-            var response = await client.PostAsync(urlC, content);
-            var resulString = await response.Content.ReadAsStringAsync();
-            return JsonConvert.DeserializeObject<MessageDTO>(resulString);
+            var url = $"{Settings.EnderecoApi}{uri}";
+            var response = await client.PostAsync(url, content);
+            var resultString = await response.Content.ReadAsStringAsync();
+            return JsonConvert.DeserializeObject<MessageDTO>(resultString);
         }
 
     }

@@ -27,7 +27,7 @@ namespace MiveVio.Repository
             return await Post($"/usuario/{usuario.Id}/vendedor/{cpfVendedor}");
         }
 
-        public async Task<MessageDTO> SendPostIAsync(Usuario usuario, Shared.Entities.Pesquisa p)
+        public async Task<MessageDTO> SendPost1Async(Usuario usuario, Shared.Entities.Pesquisa p)
         {
             var cpfV = p.CPFVendedor;
             var modelo = (int)p.TipoVeiculo.Value;

@@ -40,8 +40,7 @@ namespace MiveVio.TestDrive
             try
             {
                 await App.NavigateModal(loadingPage, true);
-                var ur = new UsuarioRepository();
-                var resposta = await ur.SendPostIAsync(_usuario, _pesquisa);
+                var resposta = await new UsuarioRepository().SendPost1Async(_usuario, _pesquisa);
 
                 if (resposta.Success())
                 {

@@ -18,9 +18,9 @@ namespace MiveVio.Views
 
         protected async void cmdIniciarTD_Clicked(object sender, EventArgs e)
         {
-            double miutesAfterLastLogin = (DateTime.UtcNow - Settings.DataHoraUltimoLogin).TotalMinutes;
+            double minutesAfterLastLogin = (DateTime.UtcNow - Settings.DataHoraUltimoLogin).TotalMinutes;
 
-            if (App.Usuario == null || miutesAfterLastLogin > 30)
+            if (App.Usuario == null || minutesAfterLastLogin > 30)
             {
                 var loginPage = new PageCadastro();
                 loginPage.Disappearing += Login_Disappearing;

@@ -6,15 +6,15 @@ namespace MiveVio.Widgets
 {
     public class CarouselTemplateSelector : DataTemplateSelector
     {
-        public DataTemplate TemplateCores;
+        public DataTemplate TemplateCarro;
         public CarouselTemplateSelector()
         {
-            TemplateCores = new DataTemplate(typeof(ViewCarroLorneren));
+            TemplateCarro = new DataTemplate(typeof(ViewCarroLorneren));
         }
 
         protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
         {
-            return TemplateCores;
+            return TemplateCarro;
         }
     }
 }
