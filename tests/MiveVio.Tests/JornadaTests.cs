@@ -15,7 +15,7 @@ using Xunit;
 
 namespace MiveVio.Tests
 {
-    /// <summary>One test per job of the plan (1 to 14), through the app on the phone.</summary>
+    /// <summary>What the app does, one test each, through the app on the phone.</summary>
     public class JornadaTests : TesteDoApp
     {
         public JornadaTests(Ambiente ambiente) : base(ambiente)
@@ -30,7 +30,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J01_Inicio_MostraAPrincipal_QueAbreCarrosselEMapa()
+        public void Inicio_MostraAPrincipal_QueAbreCarrosselEMapa()
         {
             Assert.IsType<PagePrincipal>(Ui.Top);
             Toque("tap cmdTestDrive");
@@ -40,7 +40,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J02_Carrossel_ComecaNoCarroEscolhido_SetasSomemNasPontas()
+        public void Carrossel_ComecaNoCarroEscolhido_SetasSomemNasPontas()
         {
             string Carro() => ((FileImageSource)Vista<CachedImage>("imgCarro").Source).File;
             Ui.Run(() => Application.Current.MainPage.Navigation.PushAsync(new PageSliderCarros(4)));
@@ -54,7 +54,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J03_TestDrive_SemLoginRecente_PedeOCpf_EDepoisDoLoginSegue()
+        public void TestDrive_SemLoginRecente_PedeOCpf_EDepoisDoLoginSegue()
         {
             Toque("tap cmdTestDrive", "tap cmdIniciarTD");
             Assert.IsType<PageCadastro>(Ui.Top);
@@ -69,7 +69,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J04_LoginPorCpf_RecusaVazioEInvalido_DesconhecidoAbreCadastro_CancelarFecha()
+        public void LoginPorCpf_RecusaVazioEInvalido_DesconhecidoAbreCadastro_CancelarFecha()
         {
             Toque("tap cmdTestDrive", "tap cmdIniciarTD", "tap cmdConfirmarCPF");
             Assert.Equal("Atenção: CPF é obrigatório", UltimoAlerta);
@@ -87,7 +87,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J05_Cadastro_GravaONovoUsuarioNoBackEnd()
+        public void Cadastro_GravaONovoUsuarioNoBackEnd()
         {
             AbrirFormularioDeCadastro();
             Toque("type txtNome Maria", "type txtDDD 1");
@@ -104,7 +104,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J06_PoliticaDePrivacidade_AbreEFecha()
+        public void PoliticaDePrivacidade_AbreEFecha()
         {
             AbrirFormularioDeCadastro();
             Toque("tap Política de Privacidade.");
@@ -114,7 +114,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J07_StatusLiberado_AbreFundoEDepoisDadosDoVendedor()
+        public void StatusLiberado_AbreFundoEDepoisDadosDoVendedor()
         {
             CadastrarNoBanco();
             Toque("tap cmdTestDrive", "tap cmdIniciarTD");
@@ -122,7 +122,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J08_DadosDoVendedor_GravaOVendedorNoUsuario()
+        public void DadosDoVendedor_GravaOVendedorNoUsuario()
         {
             ChegarAoInicioDoTestDrive();
             var usuario = NoBanco();
@@ -131,7 +131,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J09_InicioDoTestDrive_EnviaPost1_RecusaEAvisada()
+        public void InicioDoTestDrive_EnviaPost1_RecusaEAvisada()
         {
             ChegarAoInicioDoTestDrive();
             RecusadoPeloBackEnd("tap imgIniciarTestDrive", typeof(PageTestDriveStart));
@@ -142,7 +142,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J10_PesquisaPendente_IniciaPesquisaAbreAPrimeiraPergunta()
+        public void PesquisaPendente_IniciaPesquisaAbreAPrimeiraPergunta()
         {
             CadastrarNoBanco(pesquisaPendente: true);
             Toque("tap cmdTestDrive", "tap cmdIniciarTD");
@@ -152,7 +152,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J11_Pesquisa_RespostasGravadas_FecharSaiDaConta()
+        public void Pesquisa_RespostasGravadas_FecharSaiDaConta()
         {
             AbrirPesquisa();
             ResponderPesquisa("Fiat", "Argo", "8");
@@ -170,7 +170,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J12_Mapa_SemPermissao_MostraAsConcessionariasAtivasSemMover()
+        public void Mapa_SemPermissao_MostraAsConcessionariasAtivasSemMover()
         {
             Toque("tap cmdConcessionarias");
             var mapa = Ui.Top.Descendants().OfType<Map>().Single();
@@ -181,7 +181,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J13_SemConexao_AvisaEPara()
+        public void SemConexao_AvisaEPara()
         {
             Toque("tap cmdTestDrive", "tap cmdIniciarTD", "type txtCPF " + Cpf, "offline", "tap cmdConfirmarCPF");
             Assert.Equal("Atenção: Sem conexão de internet. Tente novamente", UltimoAlerta);
@@ -190,7 +190,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J14_HoraDoLogin_GuardadaNosSettings_DispensaNovoLogin()
+        public void HoraDoLogin_GuardadaNosSettings_DispensaNovoLogin()
         {
             AbrirFormularioDeCadastro();
             Preencher();
@@ -201,11 +201,11 @@ namespace MiveVio.Tests
         }
     }
 
-    /// <summary>Jobs 15 to 17: the app's classes called directly.</summary>
+    /// <summary>The rules and controls the screens rest on, the app's classes called directly.</summary>
     public class JornadaDasClassesTests
     {
         [Fact]
-        public void J15_RegrasDeTexto_NumerosECpfDoPromotor()
+        public void RegrasDeTexto_NumerosECpfDoPromotor()
         {
             Assert.True("2019".IsNumeric());
             Assert.False("dois mil".IsNumeric());
@@ -214,7 +214,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J16_AddClick_TornaAsQuatroVistasTocaveis()
+        public void AddClick_TornaAsQuatroVistasTocaveis()
         {
             var tocadas = new List<object>();
             EventHandler toque = (sender, e) => tocadas.Add(sender);
@@ -235,7 +235,7 @@ namespace MiveVio.Tests
         }
 
         [Fact]
-        public void J17_WebViewPDF_UriBindavel()
+        public void WebViewPDF_UriBindavel()
         {
             var web = new WebViewPDF();
             var avisos = 0;
